@@ -15,6 +15,13 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
     //GS规范
     public class PBODSEntity : FileEntity
     {
+        static PBODSEntity()
+        {
+            Readers[typeof(PartInfoBase)] = config => new PBODSPartInfoReader(config);
+            Readers[typeof(DrawingInfoBase)] = config => new PBODSPartDrawingReader(config);
+            Readers[typeof(TableEntityBase)] = config => new PBODSTableReader(config);
+        }
+
         /// <summary>
         /// 标题表名 标题表的ID
         /// </summary>

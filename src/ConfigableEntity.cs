@@ -1,0 +1,6 @@
+namespace Jalnovik.EDS.ExcelAddIn.DataEntityBase
+{
+    public class ConfigableEntity : EntityBase
+    {
+    }
+}
