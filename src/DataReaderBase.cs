@@ -37,32 +37,37 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.Base
             {
                 return null;
             }
+            string[] fields = new string[values.GetLength(1)];
+            for (int j = 0; j < fields.Length; j++)
+            {
+                fields[j] = Text(values[0, j]);
+            }
             List<T> entities = new List<T>();
             TempRowEntity = null;
             for (int i = 1; i < values.GetLength(0); i++)
             {
                 int sheetRow = configRangeInfo.RangeFullInfo.StartRow + i;
                 Dictionary<string, string> rowData = new Dictionary<string, string>();
-                for (int j = 0; j < values.GetLength(1); j++)
+                for (int j = 0; j < fields.Length; j++)
                 {
-                    string text = Convert.ToString(values[i, j], CultureInfo.InvariantCulture);
+                    string text = Text(values[i, j]);
                     if (!string.IsNullOrEmpty(text))
                     {
-                        rowData[Convert.ToString(values[0, j], CultureInfo.InvariantCulture)] = text;
+                        rowData[fields[j]] = text;
                     }
                 }
-                if (!string.IsNullOrEmpty(Convert.ToString(values[i, 0], CultureInfo.InvariantCulture)))
+                if (!string.IsNullOrEmpty(Text(values[i, 0])))
                 {
                     TempRowEntity = CreateEntity(rowData, sheetRow);
                     entities.Add(TempRowEntity);
                 }
-                else if (TempRowEntity != null)
+                else if (TempRowEntity == null)
                 {
-                    TempRowEntity.RowRange.EndRow = sheetRow;
+                    continue;
                 }
                 else
                 {
-                    continue;
+                    TempRowEntity.RowRange.EndRow = sheetRow;
                 }
                 OnRowRead(rowData, sheetRow);
             }
@@ -88,6 +93,11 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.Base
                 }
             }
             return entity;
+        }
+
+        private static string Text(object cell)
+        {
+            return Convert.ToString(cell, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
