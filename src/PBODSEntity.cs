@@ -139,12 +139,16 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
             {
                 InputParametersBranch = new List<InputParameterEntity>();
             }
-            // There is no else branch here, so InternalParameters can still be null at this point.
-            // The PropInternal loop creates the list only when it has something to add.
+            // Without an "Internal" range InternalParameters is null at this point, also on a
+            // second call. The PropInternal loop creates the list only when it has something to add.
             configRangeInfos = GetRangeConfigByFindName("Internal");
             if (configRangeInfos != null)
             {
                 InternalParameters = GetEntityListFromCache<InternalParameterEntity>(configRangeInfos);
+            }
+            else
+            {
+                InternalParameters = null;
             }
             IList<EpdRangeInfoDto> configRangeInfoList = this.GetRangeConfigListByFindName("PropInternal");
             foreach(EpdRangeInfoDto configRangeInfo in configRangeInfoList)
@@ -242,10 +246,7 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
 
               configRangeInfoList = this.GetRangeConfigListByFindName("PropTitle");
 
-            if (PropTitleRangeEntities == null)
-            {
-                this.PropTitleRangeEntities = new List<PropTitleRangeEntity>();
-            }
+            this.PropTitleRangeEntities = new List<PropTitleRangeEntity>();
 
             if (configRangeInfoList != null)
             {

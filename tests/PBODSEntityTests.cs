@@ -42,6 +42,9 @@ namespace Jalnovik.EDS.ExcelAddIn.Tests
             Assert.Equal("P-1(Steel) D-1(1:1) D-2(-)", Parts(table1.SubEntityList[0]));
             Assert.Equal("P-2(Iron) D-3(1:5)", Parts(table1.SubEntityList[1]));
             Assert.Equal("P-3(-) D-4(1:2)", Parts(table2));
+
+            entity.ReadSheetInfo();
+            Assert.Equal("A B C D E PartPropAssignDic(7)", string.Join(" ", entity.Formulas.Select(o => o.PropertyName)));
         }
 
         [Fact]
@@ -85,6 +88,7 @@ namespace Jalnovik.EDS.ExcelAddIn.Tests
             Put("PartInfo", 10);
             PBODSEntity entity = new PBODSEntity();
 
+            entity.ReadSheetInfo();
             entity.ReadSheetInfo();
 
             Assert.Equal("I1", Ids(entity.InputParameters));
