@@ -281,8 +281,8 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
 
             TableEntitys = GetEntityListFromCache<TableEntityBase>(configRangeInfos);
 
-            List<EpdRangeInfoDto> rangeConfigByFindName1 = GetRangeConfigByFindName("PartInfo");
-            List<EpdRangeInfoDto> rangeConfigByFindName2 = GetRangeConfigByFindName("Drawing");
+            List<EpdRangeInfoDto> partInfoConfigs = GetRangeConfigByFindName("PartInfo");
+            List<EpdRangeInfoDto> drawingConfigs = GetRangeConfigByFindName("Drawing");
 
             configRangeInfoList = this.GetRangeConfigListByFindName("PropTitle");
             List<EpdRangeInfoDto> temppartConfigList = this.ConfigList.Where(p => p.RangeFullInfo.AssociateRange == "PartInfo" && p.RangeFullInfo.IsFix == 0).ToList<EpdRangeInfoDto>();
@@ -314,7 +314,7 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
                     }
                     // Parts are read only within the row range of this sub-entity, which ties each
                     // part to the table block that contains it.
-                    subentity.PartInfoList = FileEntity.GetEntityListFromCache<PartInfoBase>(rangeConfigByFindName1, subentity.RowRange);
+                    subentity.PartInfoList = FileEntity.GetEntityListFromCache<PartInfoBase>(partInfoConfigs, subentity.RowRange);
 
                     if (!subentity.Data.ContainsKey("ID"))
                     {
@@ -338,7 +338,7 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
                             // range name.
                             foreach(EpdRangeInfoDto configurabel in temppartConfigList)
                             {
-                                rangeConfigByFindName1.ForEach(o =>
+                                partInfoConfigs.ForEach(o =>
                                     {
                                         CheckAttachRangeConfig(configurabel, o);
                                     });
@@ -362,7 +362,7 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
                             
                         }
 
-                        entity.PartDrawingList = FileEntity.GetEntityListFromCache<DrawingInfoBase>(rangeConfigByFindName2, entity.RowRange);
+                        entity.PartDrawingList = FileEntity.GetEntityListFromCache<DrawingInfoBase>(drawingConfigs, entity.RowRange);
 
                         
                         foreach (DrawingInfoBase entityDrawing in entity.PartDrawingList)
@@ -379,7 +379,7 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
                             }
 
                             foreach(EpdRangeInfoDto configDraw in templistpartdraw){
-                                rangeConfigByFindName2.ForEach(o =>
+                                drawingConfigs.ForEach(o =>
                                 {
                                     CheckAttachRangeConfig(configDraw, o);
                                 });
