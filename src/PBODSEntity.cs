@@ -213,7 +213,7 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
              // Formulas stays null when no "Formula" range exists. It is created lazily only
              // inside this loop, so the AddRange below needs at least one PropFormula entry.
              configRangeInfoList = this.GetRangeConfigListByFindName("PropFormula");
-             List<FormulaEntity> todo = new List<FormulaEntity>();
+             List<FormulaEntity> propFormulas = new List<FormulaEntity>();
             if (configRangeInfoList != null)
             {
                 foreach (EpdRangeInfoDto configRangeInfo in configRangeInfoList)
@@ -233,16 +233,16 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
 
                         tempFormulaEntityList.ForEach(o => o.IsPropFormula = true);
 
-                        todo.AddRange(tempFormulaEntityList);
+                        propFormulas.AddRange(tempFormulaEntityList);
                     }
                 }
             }
 
-             todo = todo.OrderBy(o => o.RowIndex).ToList();
+             propFormulas = propFormulas.OrderBy(o => o.RowIndex).ToList();
               // Prop formulas are always appended after the base formulas. Formulas from title
               // properties are added after them, so evaluation order is base, then PropFormula
               // rows, then title properties.
-              Formulas.AddRange(todo);
+              Formulas.AddRange(propFormulas);
 
               configRangeInfoList = this.GetRangeConfigListByFindName("PropTitle");
 
@@ -408,10 +408,10 @@ namespace Jalnovik.EDS.ExcelAddIn.Business.PBODS
             }
 
             //加入XYTable的读取
-            IList<EpdRangeInfoDto> toadd = GetRangeConfigByFindName("XYTable");
-            if (toadd != null)
+            IList<EpdRangeInfoDto> xyTableConfigs = GetRangeConfigByFindName("XYTable");
+            if (xyTableConfigs != null)
             {
-                this.XyTableEntities = GetEntityListFromCache<XYTableEntity>(toadd);
+                this.XyTableEntities = GetEntityListFromCache<XYTableEntity>(xyTableConfigs);
 
             }
             else
